@@ -236,7 +236,14 @@ namespace ORMGen.Application
         public static void Main(string[] arg)
         {
             ORMGenApp app = new ORMGenApp();
-            app.Run(arg);
+            try
+            {
+                app.Run(arg);
+            }
+            catch (CommandLineException e)
+            {
+                Console.WriteLine(e.Message);
+            }
             return;
         }
         #endregion
