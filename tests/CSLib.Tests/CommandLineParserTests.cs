@@ -29,5 +29,14 @@ namespace ORMGen.Tests
             CommandLineParser clp = new CommandLineParser(new string[] { Path.GetDirectoryName(path), "contacts.orm" });
             Assert.Equal(3, clp.FileList.Count);
         }
+
+        [Fact]
+        public void PathWithColonIsAFile()
+        {
+            string path = TestFiles.Write("C:a=b.orm", "");
+            CommandLineParser clp = new CommandLineParser(new string[] { path });
+            Assert.Equal(path, clp.FileList[0]);
+            Assert.Empty(clp.Args.Arg);
+        }
     }
 }

@@ -50,11 +50,11 @@ namespace ORMGen.Application
                 foreach (string arg in args)
                 {
                     char delim;
-                    if(arg.IndexOf(':') > 0)
+                    if(arg.IndexOf("-") == 0 && arg.IndexOf(':') > 0)
                     {
                         delim = ':';
                     }
-                    else if(arg.IndexOf('=') > 0)
+                    else if(arg.IndexOf("-") == 0 && arg.IndexOf('=') > 0)
                     {
                         delim = '=';
                     }
