@@ -34,7 +34,7 @@ namespace ORMGen.Application
         {
             get
             {
-                return (FileList != null && FileList.Count > 0) ? true : false;
+                return FileList != null && FileList.Count > 0;
             }
         }
 

@@ -82,56 +82,50 @@ namespace ORMGen.Application
 
         private string HandleSqlOutDir(CommandLineParser clp)
         {
-            string sqlOutputDir = null;
             if (clp.HasArgument("-so"))
             {
-                sqlOutputDir = clp.FirstArgByName("-so");
+                return clp.FirstArgByName("-so");
             }
             else if (clp.HasArgument("--sqloutdir"))
             {
-                sqlOutputDir = clp.FirstArgByName("--sqloutdir");
+                return clp.FirstArgByName("--sqloutdir");
             }
             else
             {
                 return null;
             }
-            return sqlOutputDir;
         }
 
         private string HandleCSOutDir(CommandLineParser clp)
         {
-            string csOutputDir = null;
             if (clp.HasArgument("-co"))
             {
-                csOutputDir = clp.FirstArgByName("-co");
+                return clp.FirstArgByName("-co");
             }
             else if (clp.HasArgument("--codeoutdir"))
             {
-                csOutputDir = clp.FirstArgByName("--codeoutdir");
+                return clp.FirstArgByName("--codeoutdir");
             }
             else
             {
                 return null;
             }
-            return csOutputDir;
         }
 
         private string HandleNameSpaceName(CommandLineParser clp)
         {
-            string name = null;
             if (clp.HasArgument("-ns"))
             {
-                name = clp.FirstArgByName("-ns");             
+                return clp.FirstArgByName("-ns");             
             }
             else if(clp.HasArgument("--namespace"))
             {
-                name = clp.FirstArgByName("--namespace");
+                return clp.FirstArgByName("--namespace");
             }
             else
             {
                 return null;
             }
-            return name;
         }
 
         void ParserErrorHandler(Compiler.Generated.Parser parser)
