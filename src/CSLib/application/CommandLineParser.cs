@@ -50,17 +50,18 @@ namespace ORMGen.Application
                 foreach (string arg in args)
                 {
                     char delim;
-                    if(arg.IndexOf("-") == 0 && arg.IndexOf(':') > 0)
+                    bool isSwitch = arg.IndexOf("-") == 0;
+                    if(isSwitch && arg.IndexOf(':') > 0)
                     {
                         delim = ':';
                     }
-                    else if(arg.IndexOf("-") == 0 && arg.IndexOf('=') > 0)
+                    else if(isSwitch && arg.IndexOf('=') > 0)
                     {
                         delim = '=';
                     }
                     else
                     {
-                        if (arg.IndexOf("-") == 0)
+                        if (isSwitch)
                         {
                             // it's a flagless switch, add it.
                             dict.Add(arg, null);
